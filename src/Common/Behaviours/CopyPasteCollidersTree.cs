@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Common.Behaviours {
+	public class CopyPasteCollidersTree : MonoBehaviour {
+
+
+
+	}
+}

@@ -1,0 +1,27 @@
+using System;
+
+using System.Collections;
+
+using UnityEngine;
+
+
+
+public class DestroyObjectAfterCertainTime : MonoBehaviour
+{
+	private IEnumerator Start()
+	{
+		yield return new WaitForSeconds(this.WaitingTime);
+		foreach (GameObject gameObject in this.ObjectsToDestroy)
+		{
+			// Entries may already be destroyed or unassigned, so they are skipped.
+			if (gameObject)
+			{
+				UnityEngine.Object.Destroy(gameObject);
+			}
+		}
+		yield break;
+	}
+
+	public GameObject[] ObjectsToDestroy;
+	public float WaitingTime;
+}
