@@ -13,14 +13,14 @@ public class ModelManager : AbstractModelManager
 		// them directly.
 		return new List<ModelModule>
 		{
-			this.adRequirements = new SimpleAdRequirementsModule(new List<string>
+			(this.adRequirements = new SimpleAdRequirementsModule(new List<string>
 			{
 				"common",
 				"rewarded"
-			}),
-			this.globalBanner = new GlobalBannerModule(),
+			})),
+			(this.globalBanner = new GlobalBannerModule()),
 			new AdWaterfallOrdersModule(),
-			this.sog = new SeeOtherGamesModule()
+			(this.sog = new SeeOtherGamesModule())
 		};
 	}
 

@@ -1,0 +1,6 @@
+namespace Common.Managers
+{
+	public class AdWaterfallOrdersModule : ModelModule
+	{
+	}
+}
