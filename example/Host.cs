@@ -143,10 +143,14 @@ public static class Host
     /// </summary>
     static void Contact(string names, string phase)
     {
-        string[] pair = names.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-        GameObject a = pair.Length > 0 ? GameObject.Find(pair[0]) : null;
         var player = UnityEngine.Object.FindObjectOfType<Player>();
-        GameObject b = pair.Length > 1 ? GameObject.Find(pair[1]) : player != null ? player.gameObject : null;
+        GameObject a = GameObject.Find(names), b = player != null ? player.gameObject : null;
+        // Names may hold spaces: else the first split that names two objects.
+        for (int i = names.IndexOf(' '); a == null && i > 0; i = names.IndexOf(' ', i + 1))
+        {
+            b = GameObject.Find(names.Substring(i + 1));
+            a = b != null ? GameObject.Find(names.Substring(0, i)) : null;
+        }
         Collider colliderA = a != null ? a.GetComponent<Collider>() : null;
         Collider colliderB = b != null ? b.GetComponent<Collider>() : null;
         if (colliderA == null || colliderB == null || !colliderA.enabled || !colliderB.enabled)
