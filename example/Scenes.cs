@@ -56,7 +56,6 @@ public static class Scenes
         var gasLeak = Inactive(Make("GasLeak", playerComponent));
         player.WaterSplash = waterSplash;
         player.Shadow = shadow;
-        player.SideCollisionEffect = Inactive(Make("SideCollisionEffect", playerComponent));
         player.GasLeak = gasLeak;
         player.PlayerMother = playerMother;
 
@@ -79,7 +78,6 @@ public static class Scenes
 
         var cameraMovement = camera.AddComponent<CameraMovement>();
         cameraMovement.Player = playerObject;
-        cameraMovement.MainPlayer = playerObject.transform;
         cameraMovement.BothCameras = new[] { mainCamera, guiCamera };
         cameraMovement.GroundExplosion = groundExplosion;
 
@@ -89,12 +87,9 @@ public static class Scenes
         firstTouch.Hand = Make("Hand", touch);
         firstTouch.CrossyPalash = logo;
         firstTouch.TopScore = topScore;
-        firstTouch.PlayerParent = playerParent;
         firstTouch.GasLeak = gasLeak;
         firstTouch.Splash = waterSplash;
-        firstTouch.Rocket = rocket;
         firstTouch.Sphere = playerSphere;
-        firstTouch.GroundExplosion = groundExplosion;
         touch.AddComponent<TouchArea>();
 
         var managers = Make("Managers", null);
@@ -180,7 +175,6 @@ public static class Scenes
         gameManager.Rocket = rocket;
         gameManager.WaterSplash = waterSplash;
         gameManager.GUICamera = guiCamera;
-        gameManager.DuckMove = Asset<AnimationClip>("DuckMove");
 
         // Characters: blank models that the select screen and CharacterStart copy.
         var characterStart = Make("CharacterStart", null).AddComponent<CharacterStart>();
@@ -190,7 +184,6 @@ public static class Scenes
         characterStart.PlayerSphere = playerSphere;
         characterStart.Char = Model("StreetMan", playerSphere);
         characterStart.Scale = Vector3.one;
-        characterStart.light = Make("Light", null).AddComponent<Light>();
 
         // The menu: title, then menu panel or tutorial; GameManager opens the menu canvas after a death.
         var titleCanvas = Make("TitleCanvas", null).AddComponent<Canvas>();
@@ -211,8 +204,6 @@ public static class Scenes
         Button(menuPanel, "Characters", "Characters", select.EnableSellect);
         var otherGames = Button(menuPanel, "OtherGames", "More games", menu.SOG);
         Set(menu, "Touch", touch);
-        Set(menu, "FirstTouch", firstTouch);
-        Set(menu, "TouchHand", firstTouch.Hand);
         Set(menu, "GameScoreCanvas", gameScoreCanvas);
         Set(menu, "recordText", Label(Make("Record", menuPanel), ""));
         Set(menu, "scoreText", Label(Make("BestScore", menuPanel), ""));
@@ -241,7 +232,6 @@ public static class Scenes
         Set(select, "characters", new[] { Character(characterStart.StreetMan), Character(characterStart.Punk), Character(characterStart.Roady) });
         Set(select, "nameText", Label(Make("Name", selectCanvas), ""));
         Set(select, "unlockedText", Label(Make("Unlocked", selectCanvas), ""));
-        Set(select, "selectedParent", stage.transform);
         Set(select, "charactersParent", Make("CharactersRow", stage).transform);
         Set(select, "selsectButton", selectButton);
         Set(select, "selsectButtonImage", selectButton.GetComponent<Image>());
@@ -268,7 +258,6 @@ public static class Scenes
         var gui = Make("GUIManager", null).AddComponent<GUIManager>();
         gui.TopMidBottomGUI = new[] { Inactive(Make("TopGUI", null)), Inactive(Make("MidGUI", null)), Inactive(Make("BottomGUI", null)) };
         gui.PhotoFrame = Inactive(Make("PhotoFrame", null));
-        gui.LeaderBoard = Make("LeaderBoard", null);
 
         var orient = Make("DeviceOrient", null).AddComponent<DeviceOrient>();
         orient.AllGuiTextures = new[] { logo, topScore, buyButton };
@@ -276,8 +265,6 @@ public static class Scenes
         orient.AllGuiTexts = new[] { scoreText };
         orient.CharacterScreen = characterScreen;
         orient.ObjToFixZ = new[] { topScore };
-        orient.ResizableObject = new GameObject[0];
-        orient.AllSprites = new GameObject[0];
 
         // Effects that clean themselves up.
         Make("Smoke", null).AddComponent<DestroyAfter>().delay = 2f;

@@ -33,11 +33,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public override string ToString()
-        {
-            return name;
-        }
-
         /// <summary>
         /// Takes effect at the end of the frame.
         /// </summary>
@@ -168,10 +163,6 @@ namespace UnityEngine
         internal bool active = true;
         internal List<Component> components = new List<Component>();
         readonly Transform ownTransform;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -433,59 +424,38 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal bool done;
-        readonly Stack<IEnumerator> routines = new Stack<IEnumerator>();
+        readonly IEnumerator routine;
         double resumeAt;
         int resumeFrame;
-        Coroutine awaited;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            routines.Push(routine);
+            this.routine = routine;
         }
 
+        /// <summary>
+        /// The next frame, or the first frame once a WaitForSeconds has run out.
+        /// </summary>
         internal bool Ready
         {
-            get { return Engine.frameCount >= resumeFrame && Time.now + 1e-9 >= resumeAt && (awaited == null || awaited.done); }
+            get { return Engine.frameCount >= resumeFrame && Time.now + 1e-9 >= resumeAt; }
         }
 
         internal void Step()
         {
-            awaited = null;
             resumeFrame = Engine.frameCount + 1;
-            resumeAt = 0;
-            while (routines.Count > 0)
+            try
             {
-                IEnumerator top = routines.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    Debug.LogError(e.ToString());
-                    more = false;
-                    routines.Clear();
-                    break;
-                }
-                if (!more)
-                {
-                    routines.Pop();
-                    continue;
-                }
-                if (top.Current is WaitForSeconds)
-                    resumeAt = Time.now + ((WaitForSeconds)top.Current).seconds;
-                else if (top.Current is Coroutine)
-                    awaited = (Coroutine)top.Current;
-                else if (top.Current is IEnumerator)
-                {
-                    routines.Push((IEnumerator)top.Current);
-                    continue;
-                }
-                return;
+                done = !routine.MoveNext();
             }
-            done = true;
+            catch (Exception e)
+            {
+                Debug.LogError(e.ToString());
+                done = true;
+            }
+            var wait = done ? null : routine.Current as WaitForSeconds;
+            resumeAt = wait != null ? Time.now + wait.seconds : 0;
         }
     }
 }

@@ -15,13 +15,11 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public string name { get; internal set; }
     }
 
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public static class SceneManager
@@ -58,7 +56,7 @@ namespace UnityEngine.SceneManagement
                 Engine.Activate(root);
             Time.LevelLoaded();
             if (sceneLoaded != null)
-                sceneLoaded(new Scene { name = name }, LoadSceneMode.Single);
+                sceneLoaded(new Scene(), LoadSceneMode.Single);
         }
 
         public static AsyncOperation LoadSceneAsync(string name)

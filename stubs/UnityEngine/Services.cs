@@ -42,7 +42,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape
     }
 
