@@ -71,6 +71,13 @@ public static class Host
             case "leave":
                 Contact(rest, "Exit");
                 break;
+            case "pause":
+                Broadcast("OnApplicationFocus", false);
+                Broadcast("OnApplicationPause", true);
+                Broadcast("OnApplicationPause", false);
+                Broadcast("OnApplicationFocus", true);
+                Engine.Frame();
+                break;
             case "rotate":
                 Screen.SetResolution(Screen.height, Screen.width, true);
                 Engine.Frame();
@@ -91,19 +98,38 @@ public static class Host
     }
 
     /// <summary>
-    /// Presses in the middle of the screen, drags by the given amount and releases.
+    /// Presses in the middle of the screen, drags by the given amount and releases. The full-screen
+    /// touch object, while active, gets OnMouseDown at the press and OnMouseUp at the release.
     /// </summary>
     static void Gesture(Vector3 drag)
     {
         var start = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         Input.mousePosition = start;
         Input.SetMouseButton(true);
+        TouchObject("OnMouseDown");
         Engine.Frame();
         Input.mousePosition = start + drag;
         Engine.Frame();
         Input.SetMouseButton(false);
+        TouchObject("OnMouseUp");
         Engine.Frame();
         Engine.Run(GestureTime - 3 * Engine.FrameTime);
+    }
+
+    static void TouchObject(string message)
+    {
+        var touch = GameObject.Find("Touch");
+        if (touch != null)
+            touch.SendMessage(message, null);
+    }
+
+    /// <summary>
+    /// Leaving the game and coming back: the message, as the engine sends it, to every active object.
+    /// </summary>
+    static void Broadcast(string message, bool value)
+    {
+        foreach (var go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+            go.SendMessage(message, value);
     }
 
     /// <summary>

@@ -75,6 +75,9 @@ public static class Scenes
         scoreText.fontSize = 20;
         score.AddComponent<GUITextReSizing>();
         var straight = Make("ObjectsToMoveStraightOnlyWidPlayer", null, new Vector3(182.5634f, -256.2253f, 187.4809f));
+        // The edge trees that follow the player, one on each side of the play area.
+        Blocker(Make("TreeLeft", straight, new Vector3(-25, 0, 0)));
+        Blocker(Make("TreeRight", straight, new Vector3(25, 0, 0)));
 
         var cameraMovement = camera.AddComponent<CameraMovement>();
         cameraMovement.Player = playerObject;
@@ -148,6 +151,9 @@ public static class Scenes
 
         var environment = Make("MainEnvironment", null).AddComponent<MainEnvironment>();
         environment.FixEnvironments = new[] { grass, road, rail, river };
+        // Each strip's own collider, which the ObjectPooling trigger meets as the world loops.
+        foreach (var strip in environment.FixEnvironments)
+            strip.AddComponent<BoxCollider>().isTrigger = true;
         environment.FixPosition = new[] { new Vector3(0, 0, -234), new Vector3(0, 0, -228), new Vector3(0, 0, -222), new Vector3(0, 0, -216) };
         Set(environment, "parts", new[] { Part(grass, road, road), Part(rail, grass), Part(river, river) });
         Set(environment, "restParts", new[] { Part(grass), Part(grass, grass) });
@@ -184,6 +190,7 @@ public static class Scenes
         characterStart.PlayerSphere = playerSphere;
         characterStart.Char = Model("StreetMan", playerSphere);
         characterStart.Scale = Vector3.one;
+        characterStart.PositionToInstantiate = playerSphere.transform.position;
 
         // The menu: title, then menu panel or tutorial; GameManager opens the menu canvas after a death.
         var titleCanvas = Make("TitleCanvas", null).AddComponent<Canvas>();

@@ -116,6 +116,7 @@ public class Player : MonoBehaviour
                             Debug.LogError("Error");
                             Camera.main.transform.parent = null;
                             GameManager.instance.PlayerDieForBoatOverlap();
+                            GameManager.instance.PlayerCollided(coll.gameObject);
                             gameObject.SetActive(false);
                         }
                         break;
@@ -126,6 +127,7 @@ public class Player : MonoBehaviour
                         {
                             Camera.main.transform.parent = null;
                             GameManager.instance.PlayerDieForBoatOverlap();
+                            GameManager.instance.PlayerCollided(coll.gameObject);
                             gameObject.SetActive(false);
                         }
                         break;

@@ -154,6 +154,13 @@ public class JobTests : GameTest
         Assert.Null(Camera.main.transform.parent);
         Assert.Equal("GamePlay", Window);
         Assert.True(Camera.main.GetComponent<CameraMovement>().MoveCamera);
+
+        Play("touch Boat", "wait 1", "touch ObjectsToMoveStraightOnlyWidPlayer/TreeLeft");
+        Assert.False(GameManager.instance.Player.activeSelf);
+        Play("wait 2");
+        Assert.NotNull(Find("MenuCanvas"));
+        Play("click Play", "wait 1");
+        Assert.Equal("GamePlay", Window);
     }
 
     [Fact]
@@ -222,6 +229,10 @@ public class JobTests : GameTest
     public void CharactersAreChosenAndUnlockedByARewardedAd()
     {
         StartRun();
+        var sphere = CharacterStart.instance.PlayerSphere.transform;
+        Assert.Equal(1, sphere.childCount);
+        Assert.Equal("StreetMan(Clone)", sphere.GetChild(0).name);
+        Assert.Equal(Vector3.zero, sphere.GetChild(0).localPosition);
         DieAndOpenMenu();
         Play("click Characters");
         Assert.Equal("StreetMan", Get<Text>("Name").text);
@@ -314,6 +325,39 @@ public class JobTests : GameTest
 
         Play("touch Front");
         Assert.Contains("CarCollided with: Player : Player", Log);
+    }
+
+    [Fact]
+    public void TheFirstTouchHidesTheLogoAndFromTheSecondRunTheHand()
+    {
+        StartRun();
+        Play("tap");
+        Assert.Null(Find("CrossyBelrenix"));
+        Assert.Null(Find("TopScore"));
+        Assert.NotNull(Find("Hand"));
+        DieAndOpenMenu();
+        Play("click Play", "wait 1", "tap", "wait 1");
+        Assert.Null(Find("Hand"));
+        Assert.Same(CharacterStart.instance.PlayerSphere.transform, GameManager.instance.GasLeak.transform.parent);
+    }
+
+    [Fact]
+    public void TheWorldLoops()
+    {
+        StartRun();
+        var strip = Find("Env/Grass(Clone)").transform;
+        float z = strip.localPosition.z;
+        Play("touch ObjectPooling Grass(Clone)");
+        Assert.Equal(z + ObjectPooling.Instance.zFactor, strip.localPosition.z);
+    }
+
+    [Fact]
+    public void LeavingTheGameAndComingBackResetsTheCameras()
+    {
+        StartRun();
+        Play("pause");
+        Assert.Equal(10f, Camera.main.fieldOfView);
+        Assert.Equal(10f, GameManager.instance.GUICamera.fieldOfView);
     }
 
     [Fact]
