@@ -190,7 +190,6 @@ public static class Scenes
         characterStart.PlayerSphere = playerSphere;
         characterStart.Char = Model("StreetMan", playerSphere);
         characterStart.Scale = Vector3.one;
-        characterStart.PositionToInstantiate = playerSphere.transform.position;
 
         // The menu: title, then menu panel or tutorial; GameManager opens the menu canvas after a death.
         var titleCanvas = Make("TitleCanvas", null).AddComponent<Canvas>();

@@ -19,8 +19,10 @@ public class CharacterStart : MonoBehaviour
 		UnityEngine.Object.Destroy(this.Char.gameObject);
 		this.Char = (UnityEngine.Object.Instantiate(SelectedCharacter, this.PositionToInstantiate, Quaternion.Euler(this.RotationToInstantiate)) as GameObject);
 		this.Char.transform.localScale = this.Scale;
-		// Rotation and scale are set again after parenting, so they end up local to PlayerSphere.
+		// Position, rotation and scale are set again after parenting, so they end up local to PlayerSphere:
+		// PositionToInstantiate is the model's place on the sphere.
 		this.Char.transform.parent = this.PlayerSphere.transform;
+		this.Char.transform.localPosition = this.PositionToInstantiate;
 		this.Char.transform.localRotation = Quaternion.Euler(this.RotationToInstantiate);
 		this.Char.transform.localScale = this.Scale;
 	}

@@ -233,6 +233,7 @@ public class JobTests : GameTest
         Assert.Equal(1, sphere.childCount);
         Assert.Equal("StreetMan(Clone)", sphere.GetChild(0).name);
         Assert.Equal(Vector3.zero, sphere.GetChild(0).localPosition);
+        Play("tap", "tap");
         DieAndOpenMenu();
         Play("click Characters");
         Assert.Equal("StreetMan", Get<Text>("Name").text);
@@ -252,6 +253,7 @@ public class JobTests : GameTest
         Assert.Equal("Punk", PlayerPrefs.GetString("CurrentCharacter", ""));
         Assert.Equal("Punk(Clone)", CharacterStart.instance.Char.name);
         Assert.Same(CharacterStart.instance.PlayerSphere.transform, CharacterStart.instance.Char.transform.parent);
+        Assert.Equal(Vector3.zero, CharacterStart.instance.Char.transform.localPosition);
         Assert.Equal("GamePlay", Window);
     }
 
