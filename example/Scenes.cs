@@ -148,6 +148,7 @@ public static class Scenes
         Boat<WaterBoatInitial>("InitialBoat", water, -30);
         Boat<WaterCube>("WaterCube", water, 20);
         Boat<WaterCube1>("WaterCube1", water, -20);
+        Boat<WaterBoatOppo>("InitialBoatOppo", water, 30);
 
         var environment = Make("MainEnvironment", null).AddComponent<MainEnvironment>();
         environment.FixEnvironments = new[] { grass, road, rail, river };

@@ -85,6 +85,8 @@ public class GameManager : MonoBehaviour
 
     public Vector3 RocketInitial;
 
+    Vector3 EagleInitial;
+
     public bool iSTravellingWater = false;
 
     Vector3 SplashInitial;
@@ -131,6 +133,7 @@ public class GameManager : MonoBehaviour
     {
         PlayerScale = Player.transform.localScale;
         RocketInitial = Rocket.transform.localPosition;
+        EagleInitial = Eagle.transform.localPosition;
         SplashInitial = new Vector3(11.53571f,-0.804008f,-0.04f);
         // Per-frame missile step from the eagle toward the explosion point; x and z are divided by
         // 52.8 and y by 96.8, so the vertical component advances more slowly than the horizontal
@@ -230,9 +233,9 @@ public class GameManager : MonoBehaviour
     {
         float z;
         Vector3 playerPos = PlayerParent.transform.localPosition;
-        // C# % keeps the sign of the left operand, so for z below 74.6 the remainder is negative
-        // and always falls into the else branch.
-        z = (playerPos.z - 74.6f) % 6.0f;
+        // C# % keeps the sign of the left operand, so 6 is added once more to bring the remainder
+        // for z below 74.6 into 0..6 as well.
+        z = ((playerPos.z - 74.6f) % 6.0f + 6.0f) % 6.0f;
         if (z >= 3.0f)
         {
             PlayerParent.transform.localPosition += new Vector3(0.0f, 0.0f, 6.0f - z);
@@ -334,6 +337,7 @@ public class GameManager : MonoBehaviour
 
         ScoreManager.instance.flag = false;
 
+        Camera.main.transform.parent = null;
         Camera.main.transform.localPosition = defaultCameraPos;
 
         Player.GetComponent<Animator>().enabled = true;
@@ -390,6 +394,7 @@ public class GameManager : MonoBehaviour
         GreyScreen.SetActive(true);
         GreyScreen.GetComponent<Animator>().enabled = true;
 
+        Eagle.transform.localPosition = EagleInitial;
         Rocket.transform.localPosition = RocketInitial;
 
         Rocket.SetActive(true);

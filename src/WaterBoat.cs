@@ -38,8 +38,10 @@ public class WaterBoat : MonoBehaviour
     IEnumerator DestroyThis()
     {
         yield return new WaitForSeconds(15f);
-        // Unparent the camera first, or Destroy takes it down with the boat.
+        // Unparent the camera and a riding player first, or Destroy takes them down with the boat.
         Camera.main.transform.parent = null;
+        if (ColliderParent != null && ColliderParent.transform.parent == this.transform)
+            ColliderParent.transform.parent = GameManager.instance.PlayerParent.transform;
         Destroy(this.gameObject);
     }
 

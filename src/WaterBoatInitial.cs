@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Boat that runs once across the lane at speed 25 and is destroyed at the far end instead of
-/// wrapping.
+/// wrapping; a player still riding it is first put back under PlayerParent with the camera freed.
 /// </summary>
 public class WaterBoatInitial : MonoBehaviour
 {
@@ -69,11 +69,21 @@ public class WaterBoatInitial : MonoBehaviour
         transform.Translate(new Vector3(Time.smoothDeltaTime * Speed, 0, 0));
         if (transform.localPosition.z <= -0.95f && this.name == "InitialBoatOppo")
         {
+            if (ColliderParent != null && ColliderParent.transform.parent == this.transform)
+            {
+                Camera.main.transform.parent = null;
+                ColliderParent.transform.parent = GameManager.instance.PlayerParent.transform;
+            }
             Destroy(this.gameObject);
         }
 
         if(transform.localPosition.z >= 0.95f && this.name != "InitialBoatOppo")
         {
+            if (ColliderParent != null && ColliderParent.transform.parent == this.transform)
+            {
+                Camera.main.transform.parent = null;
+                ColliderParent.transform.parent = GameManager.instance.PlayerParent.transform;
+            }
             Destroy(this.gameObject);
         }
         if(JumpFlag)

@@ -37,8 +37,11 @@ public class WaterBoatOppo : MonoBehaviour
     IEnumerator DestroyThis()
     {
         yield return new WaitForSeconds(15f);
-        // Camera is detached first so destroying the boat does not destroy it too.
+        // Camera and a riding player are detached first so destroying the boat does not destroy
+        // them too.
         Camera.main.transform.parent = null;
+        if (ColliderParent != null && ColliderParent.transform.parent == this.transform)
+            ColliderParent.transform.parent = GameManager.instance.PlayerParent.transform;
         Destroy(this.gameObject);
     }
 

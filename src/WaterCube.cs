@@ -35,5 +35,6 @@ public class WaterCube : MonoBehaviour
     {
         yield return new WaitForSeconds(2.5f);
         this.transform.parent.tag = "Untagged";
+        flag = true;
     }
 }

@@ -41,12 +41,13 @@ public class WaterCube1 : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-arms after 2.1 s, so entries before then are ignored; it clears the parent's own tag.
+    /// Re-arms after 2.1 s, so entries before then are ignored; it clears the tag it set on the
+    /// parent's third child.
     /// </summary>
     IEnumerator wait()
     {
         yield return new WaitForSeconds(2.1f);
-        this.transform.parent.tag = "Untagged";
+        this.transform.parent.GetChild(2).tag = "Untagged";
         flag = true;
     }
 

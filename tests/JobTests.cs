@@ -161,6 +161,18 @@ public class JobTests : GameTest
         Assert.NotNull(Find("MenuCanvas"));
         Play("click Play", "wait 1");
         Assert.Equal("GamePlay", Window);
+
+        // A death aboard leaves the camera on the boat until the restart frees it.
+        Play("tap", "tap", "tap", "touch Boat", "touch Train", "wait 2", "click Play", "wait 1");
+        Assert.Null(Camera.main.transform.parent);
+        Near(16.18f, Camera.main.transform.position.z);
+
+        // The one-run boat goes after 15 s and leaves its rider behind.
+        Play("tap", "tap", "tap", "touch InitialBoatOppo", "wait 15");
+        Assert.Null(Find("InitialBoatOppo"));
+        Assert.Same(PlayerParent, component.parent);
+        Play("tap");
+        Assert.Equal("GamePlay", Window);
     }
 
     [Fact]

@@ -93,6 +93,23 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void WaterCubesTagOnEveryEntryAndClearWhatTheyTagged()
+    {
+        StartRun();
+        var water = Find("WaterCube").transform.parent;
+        Play("touch WaterCube", "leave WaterCube", "wait 2.6");
+        Assert.Equal("Untagged", water.tag);
+        Play("touch WaterCube");
+        Assert.Equal("DontCollideWithPlayer", water.tag);
+
+        var third = Find("WaterCube1").transform.parent.GetChild(2);
+        Play("touch WaterCube1");
+        Assert.Equal("DontCollideWithPlayer", third.tag);
+        Play("leave WaterCube1", "wait 2.2");
+        Assert.Equal("Untagged", third.tag);
+    }
+
+    [Fact]
     public void TheChosenCharacterIsRestoredAndAnUnknownOneFallsBackToTheFirst()
     {
         StartRun();
