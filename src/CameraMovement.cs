@@ -29,12 +29,12 @@ public class CameraMovement : MonoBehaviour
 		}
 		else if (this.MoveCamera)
 		{
-			float num = this.Player.transform.position.z - base.transform.position.z;
-			if (num > this.MaxDis)
+			float distanceToPlayer = this.Player.transform.position.z - base.transform.position.z;
+			if (distanceToPlayer > this.MaxDis)
 			{
 				// The speed scales with the gap; for example, a gap twice MaxDis gives 0.375 * 2 *
 				// 4.75, about 3.56.
-				this.CurrentSpeed = this.InitialSpeed * (num / this.MaxDis) * 4.75f;
+				this.CurrentSpeed = this.InitialSpeed * (distanceToPlayer / this.MaxDis) * 4.75f;
 			}
 			else
 			{

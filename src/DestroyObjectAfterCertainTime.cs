@@ -11,12 +11,12 @@ public class DestroyObjectAfterCertainTime : MonoBehaviour
 	private IEnumerator Start()
 	{
 		yield return new WaitForSeconds(this.WaitingTime);
-		foreach (GameObject gameObject in this.ObjectsToDestroy)
+		foreach (GameObject objectToDestroy in this.ObjectsToDestroy)
 		{
 			// Entries may already be destroyed or unassigned, so they are skipped.
-			if (gameObject)
+			if (objectToDestroy)
 			{
-				UnityEngine.Object.Destroy(gameObject);
+				UnityEngine.Object.Destroy(objectToDestroy);
 			}
 		}
 		yield break;

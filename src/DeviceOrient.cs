@@ -54,20 +54,20 @@ public class DeviceOrient : MonoBehaviour
 
 	private void PortraitOrient()
 	{
-		foreach (GameObject gameObject in this.AllGuiTextures)
+		foreach (GameObject guiTexture in this.AllGuiTextures)
 		{
-			if (gameObject)
+			if (guiTexture)
 			{
 				// The portrait and landscape factors cancel (1.25 * 0.8 = 1, 0.6 * 1.66666 ≈ 1),
 				// so repeated rotations keep sizes stable apart from rounding.
-				gameObject.transform.localScale = new Vector3(gameObject.transform.localScale.x * 1.25f, gameObject.transform.localScale.y * 0.6f, gameObject.transform.localScale.z);
+				guiTexture.transform.localScale = new Vector3(guiTexture.transform.localScale.x * 1.25f, guiTexture.transform.localScale.y * 0.6f, guiTexture.transform.localScale.z);
 			}
 		}
-		foreach (GameObject gameObject2 in this.ObjToFixZ)
+		foreach (GameObject objectToFix in this.ObjToFixZ)
 		{
 			// This is applied in the object's own axes, and undone by the opposite move in
 			// landscape.
-			gameObject2.transform.Translate(new Vector3(0f, 0.02f, 0f));
+			objectToFix.transform.Translate(new Vector3(0f, 0.02f, 0f));
 		}
 		foreach (Camera camera in this.Cameras)
 		{
@@ -85,16 +85,16 @@ public class DeviceOrient : MonoBehaviour
 
 	private void LandScapeOrient()
 	{
-		foreach (GameObject gameObject in this.AllGuiTextures)
+		foreach (GameObject guiTexture in this.AllGuiTextures)
 		{
-			if (gameObject)
+			if (guiTexture)
 			{
-				gameObject.transform.localScale = new Vector3(gameObject.transform.localScale.x * 0.8f, gameObject.transform.localScale.y * 1.66666f, gameObject.transform.localScale.z);
+				guiTexture.transform.localScale = new Vector3(guiTexture.transform.localScale.x * 0.8f, guiTexture.transform.localScale.y * 1.66666f, guiTexture.transform.localScale.z);
 			}
 		}
-		foreach (GameObject gameObject2 in this.ObjToFixZ)
+		foreach (GameObject objectToFix in this.ObjToFixZ)
 		{
-			gameObject2.transform.Translate(new Vector3(0f, -0.02f, 0f));
+			objectToFix.transform.Translate(new Vector3(0f, -0.02f, 0f));
 		}
 		foreach (Camera camera in this.Cameras)
 		{

@@ -64,7 +64,7 @@ public class MenuCanvasController : MonoBehaviour
 		this.GameScoreCanvas.gameObject.SetActive(false);
 		// The "other games" button is shown only when the SOG module reports it as enabled.
 		this.SOGButton.SetActive(Manager.Get<ModelManager>().sog.IsSOGEnabled());
-		this.ShowaAd();
+		this.ShowAd();
 		this.ShowBanner();
 	}
 
@@ -119,7 +119,7 @@ public class MenuCanvasController : MonoBehaviour
 		Application.OpenURL(Manager.Get<ModelManager>().sog.GetSOGURL());
 	}
 
-	private void ShowaAd()
+	private void ShowAd()
 	{
 		if (Manager.Get<ModelManager>().adRequirements.HasToShowAdForContext("common"))
 		{
