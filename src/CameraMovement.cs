@@ -126,7 +126,7 @@ public class CameraMovement : MonoBehaviour
 		this.SideFactor = factor;
 		// Each step moves the target 8.9 units per unit of factor, so a negative factor moves the
 		// other way.
-		this.TargetX = base.transform.position.x + 8.9f * (float)this.SideFactor;
+		this.TargetX = base.transform.position.x + 8.9f * this.SideFactor;
 	}
 
 	private void OnApplicationPause()

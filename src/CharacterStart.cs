@@ -17,7 +17,7 @@ public class CharacterStart : MonoBehaviour
 		// The current model is destroyed before the new one is created, so Char must already be
 		// set.
 		UnityEngine.Object.Destroy(this.Char.gameObject);
-		this.Char = (UnityEngine.Object.Instantiate(SelectedCharacter, this.PositionToInstantiate, Quaternion.Euler(this.RotationToInstantiate)) as GameObject);
+		this.Char = UnityEngine.Object.Instantiate(SelectedCharacter, this.PositionToInstantiate, Quaternion.Euler(this.RotationToInstantiate));
 		this.Char.transform.localScale = this.Scale;
 		// Position, rotation and scale are set again after parenting, so they end up local to PlayerSphere:
 		// PositionToInstantiate is the model's place on the sphere.

@@ -15,7 +15,7 @@ public class DeviceOrient : MonoBehaviour
 			{
 				if (guitext)
 				{
-					guitext.fontSize = (int)((float)guitext.fontSize * 2.5f);
+					guitext.fontSize = (int)(guitext.fontSize * 2.5f);
 				}
 			}
 			this.PortraitFlag = true;

@@ -118,17 +118,15 @@ public class MainEnvironment : MonoBehaviour {
     /// </summary>
     void SpawnPart(GameObject part, ref float z)
     {
-        GameObject temp = (GameObject)Instantiate(part, partsParent.transform);
-        Vector3 pos;
-        pos = new Vector3(part.transform.localPosition.x, part.transform.localPosition.y, z);
-        temp.transform.localPosition = pos;
+        GameObject temp = Instantiate(part, partsParent.transform);
+        temp.transform.localPosition = new Vector3(part.transform.localPosition.x, part.transform.localPosition.y, z);
         z += ZExtra;
         temp.SetActive(true);
     }
 
     void SpawnPart(GameObject part, Vector3 position)
     {
-        GameObject temp = (GameObject)Instantiate(part, partsParent.transform);
+        GameObject temp = Instantiate(part, partsParent.transform);
         temp.transform.localPosition = position;
         temp.SetActive(true);
     }

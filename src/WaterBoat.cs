@@ -81,8 +81,7 @@ public class WaterBoat : MonoBehaviour
     {
         // Moves on its own x but the end test uses local z, so those axes must align.
         transform.Translate(new Vector3 (Time.smoothDeltaTime * Speed, 0, 0));
-        Vector3 temp = transform.localPosition;
-        if(temp.z >= 0.4f)
+        if(transform.localPosition.z >= 0.4f)
         {
             transform.localPosition = InitialPos;
         }

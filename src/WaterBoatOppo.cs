@@ -80,8 +80,7 @@ public class WaterBoatOppo : MonoBehaviour
     {
         // Moves along its own x; the wrap test reads local z, so those axes must align.
         transform.Translate(new Vector3 (Time.smoothDeltaTime * Speed, 0, 0));
-        Vector3 temp = transform.localPosition;
-        if(temp.z <= -0.32f)
+        if(transform.localPosition.z <= -0.32f)
         {
             transform.localPosition = InitialPos;
         }
